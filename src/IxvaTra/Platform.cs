@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace IxvaTra
+{
+	public class Platform
+	{
+
+	}
+}
