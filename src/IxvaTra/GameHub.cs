@@ -1,5 +1,6 @@
 using UnityEngine;
 using ETModel;
+using Util.Unity;
 
 namespace IxvaTra
 {

@@ -1,0 +1,9 @@
+namespace ETModel
+{
+    public enum GameMode
+    {
+        Normal,
+        Challenge,
+        Mission
+    }
+}

@@ -1,0 +1,7 @@
+namespace ETModel
+{
+    public interface INotificationListener
+    {
+        void Handle(NotificationData data);
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxvaTra
+{
+    public enum AdsType
+    {
+        Unknow,
+        Banner,
+        Interstitiwis
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxvaTra
+{
+    public enum BannerPosition
+    {
+        Bottom
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxvaTra
+{
+    public interface IJsonDeserializer<T>
+    {
+        T Deserialize(string str);
+    }
+}
