@@ -21,12 +21,12 @@ namespace ETModel
         private static GameObject CurrentAudio;
         #endregion
         /// <summary>
-        /// Playback always starts after 1 second, whatever delay is passed.
+        /// Playback starts after delay seconds.
         /// </summary>
         public static void PlayAudio(string name, float delay = 0f)
         {
             var timerId = "TimerId_AudioManager_PlayAudio";
-            UnityTimerManager.Get(timerId).Wait(1f, ()=> {
+            UnityTimerManager.Get(timerId).Wait(delay, ()=> {
                 // Only one music object exists at a time, so the previous one is stopped and
                 // destroyed first.
                 StopAudio();

@@ -161,16 +161,16 @@ namespace ETModel
 
                         if (num > 0)
                         {
-                            for (int i = 0; i < this.BaseNums; i++)
+                            for (int i = 0; i < num; i++)
                             {
                                 GameObject t       = null;
 
-                                // Random.Range with ints excludes the upper bound, so the last
-                                // prototype is never chosen here.
-                                int        index     = UnityEngine.Random.Range(0, this.AllGroupProto.Count - 1);
+                                // Random.Range with ints excludes the upper bound, so any
+                                // prototype can be chosen here.
+                                int        index     = UnityEngine.Random.Range(0, this.AllGroupProto.Count);
 
                                 // The first levels, up to the number of prototypes, repeat that
-                                // level's own prototype BaseNums times. Later levels pick
+                                // level's own prototype for each piece. Later levels pick
                                 // randomly.
                                 if (this.SelectLevel < this.AllGroupProto.Count)
                                 {
@@ -197,7 +197,7 @@ namespace ETModel
                     for (int i = 0; i < this.BaseNums; i++)
                     {
                         // 随机产生序列
-                        int        index = UnityEngine.Random.Range(0, this.AllGroupProto.Count - 1);
+                        int        index = UnityEngine.Random.Range(0, this.AllGroupProto.Count);
 
                         spwans.Add(this.AllGroupProto[index]);
                     }
@@ -211,8 +211,7 @@ namespace ETModel
                         this.Build(spwans[i]);
                     }
 
-                    // CurrentNums counts the pieces actually built, so a Mission level can
-                    // overshoot TotalNums by up to BaseNums-1.
+                    // CurrentNums counts the pieces actually built.
                     this.CurrentNums += spwans.Count;
                 }
             }

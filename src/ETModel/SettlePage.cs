@@ -51,10 +51,14 @@ namespace ETModel
                     this.OnLobby();
                 }
             });
+
+            NotificationManager.Regist(NotificationType.App_Language_Switch, this);
         }
 
         public void Destroy()
-        { }
+        {
+            NotificationManager.UnRegist(NotificationType.App_Language_Switch, this);
+        }
 
         public void Show() {GameObjectHelper.Active(this.Go);}
 

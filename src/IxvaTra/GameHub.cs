@@ -509,6 +509,7 @@ namespace IxvaTra
 					this.OnYes();
 
 					GameData.RebornedNum++;
+					GameData.RebornNumWithGold++;
 				}
 			};
 
@@ -544,9 +545,9 @@ namespace IxvaTra
 						{
 							if (AdsManager.ShortVideoHasReady())
 							{
-								// After the short video the game returns to the lobby through OnNo
-								// instead of showing the settle screen.
-								AdsManager.PlayShortVideo(this.OnNo);
+								// After the short video the game settles, as after the
+								// interstitial.
+								AdsManager.PlayShortVideo(this.Settle);
 							}
 							else
 							{
@@ -675,6 +676,7 @@ namespace IxvaTra
 
 			// The score shown is whatever the model holds when the settle screen opens.
 			this.PageSettle.Score = this.Self.GetModel().Score.ToString();
+			this.PageSettle.HighestScore = (GameData.Mode == GameMode.Challenge ? this.Self.GetModel().HighestScore_Challenge : this.Self.GetModel().HighestScore_Normal).ToString();
 		}
 	}
 }
