@@ -8,8 +8,6 @@ namespace ETModel
 {
     public abstract class Component : IDisposable
     {
-        public Entity Parent { get; internal set; }
-
         public bool IsDisposed { get; private set; }
 
         public virtual void Dispose()
@@ -26,7 +24,7 @@ namespace ETModel
 
         public K AddComponent<K>() where K : Component, new()
         {
-            K component = new K { Parent = this };
+            K component = new K();
             components.Add(typeof(K), component);
             Game.EventSystem.Awake(component);
             return component;

@@ -1,4 +1,5 @@
-// Stand-in for the ET framework's helpers: Log (to the console), EnumHelper and JsonHelper.
+// Stand-in for the ET framework's helpers: Log (through Unity's Debug, to the console), EnumHelper
+// and JsonHelper.
 using System;
 using System.Text.Json;
 
@@ -6,25 +7,10 @@ namespace ETModel
 {
     public static class Log
     {
-        public static void Debug(string message)
-        {
-            Console.WriteLine(message);
-        }
-
-        public static void Info(string message)
-        {
-            Console.WriteLine(message);
-        }
-
-        public static void Warning(string message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
-        public static void Error(object message)
-        {
-            Console.WriteLine("Error: " + message);
-        }
+        public static void Debug(string message) { UnityEngine.Debug.Log(message); }
+        public static void Info(string message) { UnityEngine.Debug.Log(message); }
+        public static void Warning(string message) { UnityEngine.Debug.LogWarning(message); }
+        public static void Error(object message) { UnityEngine.Debug.LogError(message); }
     }
 
     public static class EnumHelper

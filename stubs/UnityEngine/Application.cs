@@ -59,7 +59,7 @@ namespace UnityEngine
     {
         static FieldInfo[] Fields(Type type)
         {
-            return type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !f.IsNotSerialized).ToArray();
+            return type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false)).ToArray();
         }
 
         public static string ToJson(object obj)
