@@ -38,6 +38,19 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutAReadyVideoTheContinueCostsGoldOncePerRun()
+        {
+            string profile = Profile("{\"Gold\":25,\"PassGuide\":true,\"Language\":\"English\"}");
+            string output = Run(StartNormal + Die + "show\nclick " + Playing + "ContinuePage/Image/Btns/Yes\nwait 0.1\n" + Die + "show\nclick " + Playing + "ContinuePage/Image/Btns/Yes\n", profile, adsReady: false);
+            string[] shows = output.Shows();
+            Assert.Contains(Playing + "ContinuePage/Image/Tips: Continue for 10 gold", shows[0]);
+            Assert.DoesNotContain("Unity Ads: showing", output);
+            Assert.Contains(Playing + "ContinuePage/Image/Title: Game over", shows[1]);
+            Assert.Contains("Yes is not interactable", output);
+            Assert.Equal(15, Saved(profile).GetProperty("Gold").GetInt64());
+        }
+
+        [Fact]
         public void EveryThirdDeathPlaysAnAdBeforeSettling()
         {
             string no = "click " + Playing + "ContinuePage/Image/Btns/No\n", again = "click " + Playing + "SettlePage/Image/Btns/Yes\n";
