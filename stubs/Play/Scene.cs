@@ -46,11 +46,13 @@ namespace Play
             }
             foreach (string page in new[] { "MissionPage", "SettingPage" })
             {
-                Make(Lobby + page + "/Scroll View").AddComponent<ScrollRect>().content = Make(Lobby + page + "/Scroll View/Content").transform;
-                Make(Lobby + page + "/Scroll View/Content").AddComponent<ContentSizeFitter>();
-                Make(Lobby + page + "/ItemProto").AddComponent<Button>();
+                GameObject content = Make(Lobby + page + "/Scroll View/Content");
+                content.AddComponent<ContentSizeFitter>();
+                Make(Lobby + page + "/Scroll View").AddComponent<ScrollRect>().content = content.transform;
+                GameObject item = Make(Lobby + page + "/ItemProto");
+                item.AddComponent<Button>();
                 Make(Lobby + page + "/ItemProto/Text").AddComponent<Text>();
-                Make(Lobby + page + "/ItemProto").SetActive(false);
+                item.SetActive(false);
             }
 
             // The terrain: the rider above three stacked groups, each 2.79 high with a block across
