@@ -93,7 +93,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AdsManagerRunsEachActionOnceWhenItsAdEnds()
+        public void AdsManagerRunsEachActionOnceWhenItsAdEndsAndUsedAdsAreReplaced()
         {
             Captured(AdsManager.Initialize);
             for (int i = 0; i < 70; i++) { Host.Frame(); }
@@ -112,6 +112,11 @@ namespace Tests
             AdsManager.PlayInterstitiwis(() => interstitial++);
             Assert.Equal(1, interstitial);
             Assert.False(AdsManager.InterstitiwisHasReady());
+            for (int i = 0; i < 70; i++) { Host.Frame(); }
+            Assert.True(AdsManager.InterstitiwisHasReady());
+
+            string banners = Captured(() => { GoogleAdsHelper.ShowBanner(GoogleMobileAds.Api.AdPosition.Bottom); GoogleAdsHelper.ShowBanner(GoogleMobileAds.Api.AdPosition.Top); });
+            Assert.Contains("BannerView destroyed", banners);
         }
 
         [Fact]

@@ -94,6 +94,8 @@ namespace IxvaTra
         public static void ShowBanner(AdPosition position)
         {
             BannerPos = position;
+            // A banner already there is destroyed before the new one replaces it.
+            HideBanner();
             // BannerIsReady stays false until the new banner's OnAdLoaded fires.
             HasReceiveBanner = false;
             LoadBanner();
@@ -214,6 +216,9 @@ namespace IxvaTra
             if (_Interstitial != null) 
             {
                 if (!InterstitiwisIsReady()) {
+                    // A shown interstitial can't load again, so a fresh one takes its place.
+                    HideInterstitiwis();
+                    InitInterstitial(InterstitiwisID);
                     AdRequest request = new AdRequest.Builder().Build();
                     _Interstitial.LoadAd(request);
                 }

@@ -1,5 +1,6 @@
 // Stand-in for the rest of Google Mobile Ads (GoogleMobileAds.Api): LoadAd raises OnAdLoaded, an
-// interstitial's Show opens and then closes it, a banner stays until destroyed.
+// interstitial's Show opens and then closes it and the shown one loads no other ad, a banner stays
+// until destroyed.
 using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -59,17 +60,18 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         protected bool Loaded;
+        protected bool Shown;
 
         public void LoadAd(AdRequest request)
         {
-            Loaded = !AdsStandIn.NotReady;
+            Loaded = !AdsStandIn.NotReady && !Shown;
             if (Loaded)
             {
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
             }
             else
             {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = Shown ? "Already shown" : "No fill" });
             }
         }
 
@@ -138,6 +140,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             Debug.Log("Google Mobile Ads: interstitial shown");
+            Shown = true;
             Open();
             Close();
         }
