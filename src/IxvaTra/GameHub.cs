@@ -480,7 +480,7 @@ namespace IxvaTra
 						AdsManager.PlayLongVideo(this.OnYes);
 						GameData.RebornedNum++;
 					}
-					else
+					else if (this.Self.GetModel().Gold >= GetCost())
 					{
 						var cost       = GetCost();
 						var goldteCurr = this.Self.GetModel().Gold;
@@ -492,6 +492,11 @@ namespace IxvaTra
 
 						GameData.RebornedNum++;
 						GameData.RebornNumWithGold++;
+					}
+					else
+					{
+						// The video was ready at death but no longer is, and the gold is short.
+						this.Settle();
 					}
 
 					this.HasReborn = true;
