@@ -108,12 +108,12 @@ namespace Tests
             Host.Frame();
             Assert.Equal(1, video);
 
-            Assert.True(AdsManager.InterstitiwisHasReady());
-            AdsManager.PlayInterstitiwis(() => interstitial++);
+            Assert.True(AdsManager.InterstitialHasReady());
+            AdsManager.PlayInterstitial(() => interstitial++);
             Assert.Equal(1, interstitial);
-            Assert.False(AdsManager.InterstitiwisHasReady());
+            Assert.False(AdsManager.InterstitialHasReady());
             for (int i = 0; i < 70; i++) { Host.Frame(); }
-            Assert.True(AdsManager.InterstitiwisHasReady());
+            Assert.True(AdsManager.InterstitialHasReady());
 
             string banners = Captured(() => { GoogleAdsHelper.ShowBanner(GoogleMobileAds.Api.AdPosition.Bottom); GoogleAdsHelper.ShowBanner(GoogleMobileAds.Api.AdPosition.Top); });
             Assert.Contains("BannerView destroyed", banners);

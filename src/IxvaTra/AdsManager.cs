@@ -21,7 +21,7 @@ namespace IxvaTra
 
         static Action OnBannerEnd;
         static Action OnVideoEnd;
-        static Action OnInterstitiwisEnd;
+        static Action OnInterstitialEnd;
 
         public static void Initialize()
         {
@@ -36,13 +36,13 @@ namespace IxvaTra
             GoogleAdsHelper.OnFinished.AddListener((AdsType type) =>
             {
                 if (type == AdsType.Banner) { Run(ref OnBannerEnd); }
-                else { Run(ref OnInterstitiwisEnd); }
+                else { Run(ref OnInterstitialEnd); }
             });
             foreach (var listener in new[] { GoogleAdsHelper.OnSkipped, GoogleAdsHelper.OnFailed })
             {
                 listener.AddListener((AdsType type) =>
                 {
-                    if (type == AdsType.Interstitiwis) { Run(ref OnInterstitiwisEnd); }
+                    if (type == AdsType.Interstitial) { Run(ref OnInterstitialEnd); }
                 });
             }
         }
@@ -50,7 +50,7 @@ namespace IxvaTra
         public static void Close()
         {
             GoogleAdsHelper.HideBanner();
-            GoogleAdsHelper.HideInterstitiwis();
+            GoogleAdsHelper.HideInterstitial();
         }
 
         public static void PlayBanner(BannerPosition position, Action onEnd)
@@ -86,15 +86,15 @@ namespace IxvaTra
             UnityAdsHelper.ShowAds(ShortVideoPlacement);
         }
 
-        public static bool InterstitiwisHasReady()
+        public static bool InterstitialHasReady()
         {
-            return GoogleAdsHelper.InterstitiwisIsReady();
+            return GoogleAdsHelper.InterstitialIsReady();
         }
 
-        public static void PlayInterstitiwis(Action onEnd)
+        public static void PlayInterstitial(Action onEnd)
         {
-            OnInterstitiwisEnd = onEnd;
-            GoogleAdsHelper.ShowInterstitiwis();
+            OnInterstitialEnd = onEnd;
+            GoogleAdsHelper.ShowInterstitial();
         }
 
         /// <summary>

@@ -4,6 +4,6 @@ namespace IxvaTra
     {
         Unknow,
         Banner,
-        Interstitiwis
+        Interstitial
     }
 }

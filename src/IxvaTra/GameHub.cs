@@ -537,9 +537,9 @@ namespace IxvaTra
 						Log.Info(string.Format("persent={0}", persent));
 						if (persent < 60)
 						{
-							if (AdsManager.InterstitiwisHasReady())
+							if (AdsManager.InterstitialHasReady())
 							{
-								AdsManager.PlayInterstitiwis(this.Settle);
+								AdsManager.PlayInterstitial(this.Settle);
 							}
 							else
 							{

@@ -16,7 +16,7 @@ namespace IxvaTra
         static InterstitialAd _Interstitial;
         static string AppId;
         static string BannerId;
-        static string InterstitiwisID;
+        static string InterstitialID;
         static AdPosition BannerPos;
         static Vector2 BannerUserDefinePos;//用户自定义的横幅广告位置，负值为空
 
@@ -25,18 +25,18 @@ namespace IxvaTra
         /// Init must run before any other call, because the listeners are created here. Calling it
         /// again replaces them and drops earlier subscribers.
         /// </summary>
-        public static void Init(string appId, string bannerId, string interstitiwisID)
+        public static void Init(string appId, string bannerId, string interstitialID)
         {
             OnFinished = new Listener<AdsType>();
             OnSkipped = new Listener<AdsType>();
             OnFailed = new Listener<AdsType>();
             AppId = appId;
             BannerId = bannerId;
-            InterstitiwisID = interstitiwisID;
+            InterstitialID = interstitialID;
             BannerUserDefinePos = new Vector2(-1, -1);
 
             MobileAds.Initialize(AppId);
-            DelayToLoadInterstitiwis();
+            DelayToLoadInterstitial();
         }
         /// <summary>
         /// This only stores the spot. It takes effect the next time ShowBanner(AdPosition) loads a
@@ -121,24 +121,24 @@ namespace IxvaTra
         /// <summary>
         /// When the ad is missing or not loaded, nothing is shown and no OnFailed is raised.
         /// </summary>
-        public static void ShowInterstitiwis()
+        public static void ShowInterstitial()
         {
             if (_Interstitial != null)
             {
-                if (InterstitiwisIsReady())
+                if (InterstitialIsReady())
                 {
                     _Interstitial.Show();
                 }
                 else
                 {
-                    Debug.Log("Google Interstitiwis is not ready!");
+                    Debug.Log("Google Interstitial is not ready!");
                 }
             }
         }
         /// <summary>
         /// Nothing reloads the ad afterwards unless a reload is already pending or Init runs again.
         /// </summary>
-        public static void HideInterstitiwis()
+        public static void HideInterstitial()
         {
             if (_Interstitial != null)
             {
@@ -146,7 +146,7 @@ namespace IxvaTra
                 _Interstitial = null;
             }
         }
-        public static bool InterstitiwisIsReady()
+        public static bool InterstitialIsReady()
         {
             return _Interstitial != null && _Interstitial.IsLoaded();
         }
@@ -156,10 +156,10 @@ namespace IxvaTra
         public static void HideVideo()
         {
         }
-        static void InitInterstitial(string interstitiwisID)
+        static void InitInterstitial(string interstitialID)
         { 
-            InterstitiwisID = interstitiwisID;
-            _Interstitial = new InterstitialAd(InterstitiwisID);
+            InterstitialID = interstitialID;
+            _Interstitial = new InterstitialAd(InterstitialID);
 
             _Interstitial.OnAdLoaded += (sender, args) => {
                 Debug.Log("Interstitial, HandleAdLoaded");
@@ -167,7 +167,7 @@ namespace IxvaTra
             _Interstitial.OnAdFailedToLoad += (sender, args) => {
                 Debug.Log("Interstitial, HandleFailedToReceiveAd, message: " + args.Message); 
                 if (OnFailed != null) {
-                    OnFailed.Invoke(AdsType.Interstitiwis);                 
+                    OnFailed.Invoke(AdsType.Interstitial);                 
                 }
             };
             _Interstitial.OnAdOpening += (sender, args) => {
@@ -177,12 +177,12 @@ namespace IxvaTra
                 Debug.Log("Interstitial, HandleAdClosed");
 
                 if (OnFinished != null) {
-                    OnFinished.Invoke(AdsType.Interstitiwis);
+                    OnFinished.Invoke(AdsType.Interstitial);
                 }
 
                 // An interstitial is shown once per load, so the next load is queued here to have
-                // one ready for the following ShowInterstitiwis.
-                DelayToLoadInterstitiwis();
+                // one ready for the following ShowInterstitial.
+                DelayToLoadInterstitial();
             };
             _Interstitial.OnAdLeavingApplication += (sender, args) => {
                 Debug.Log("Interstitial, HandleAdLeavingApplication");
@@ -192,15 +192,15 @@ namespace IxvaTra
         /// The fixed timer id keeps at most one reload pending, so several calls within the
         /// one-second wait lead to a single load.
         /// </summary>
-        static void DelayToLoadInterstitiwis()
+        static void DelayToLoadInterstitial()
         {
             string timerId = "Timer_GoogleAds_Interstitial";
             if (!UnityTimerManager.Contains(timerId))
             {
                 Debug.Log("Check this!");
                 UnityTimerManager.Get(timerId).Wait(1f, ()=> {
-                    Debug.Log("Load Interstitiwis!");
-                    LoadInterstitiwis();
+                    Debug.Log("Load Interstitial!");
+                    LoadInterstitial();
                     // The id is removed after loading so that the next close can schedule another
                     // reload.
                     UnityTimerManager.Remove(timerId);
@@ -208,24 +208,24 @@ namespace IxvaTra
             }
         }
         /// <summary>
-        /// No request is sent while an ad is already loaded. A null ad, after HideInterstitiwis, is
+        /// No request is sent while an ad is already loaded. A null ad, after HideInterstitial, is
         /// rebuilt with its handlers first.
         /// </summary>
-        static void LoadInterstitiwis()
+        static void LoadInterstitial()
         {
             if (_Interstitial != null) 
             {
-                if (!InterstitiwisIsReady()) {
+                if (!InterstitialIsReady()) {
                     // A shown interstitial can't load again, so a fresh one takes its place.
-                    HideInterstitiwis();
-                    InitInterstitial(InterstitiwisID);
+                    HideInterstitial();
+                    InitInterstitial(InterstitialID);
                     AdRequest request = new AdRequest.Builder().Build();
                     _Interstitial.LoadAd(request);
                 }
             }
             else 
             {
-                InitInterstitial(InterstitiwisID);
+                InitInterstitial(InterstitialID);
                 AdRequest request = new AdRequest.Builder().Build();
                 _Interstitial.LoadAd(request);
 
