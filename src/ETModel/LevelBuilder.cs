@@ -146,12 +146,12 @@ namespace ETModel
             else { throw new ArgumentOutOfRangeException(); }
         }
 
-        public void Spwan()
+        public void Spawn()
         {
             if (this.AllGroupProto != null && this.AllGroupProto.Count > 0)
             {
                 // 先克隆选择几个出来
-                var spwans = new List<GameObject>();
+                var spawns = new List<GameObject>();
 
                 if (this.Mode == GameMode.Mission)
                 {
@@ -181,7 +181,7 @@ namespace ETModel
                                     t              = this.AllGroupProto[index];
                                 }
 
-                                spwans.Add(t);
+                                spawns.Add(t);
                             }
                         }
 
@@ -199,20 +199,20 @@ namespace ETModel
                         // 随机产生序列
                         int        index = UnityEngine.Random.Range(0, this.AllGroupProto.Count);
 
-                        spwans.Add(this.AllGroupProto[index]);
+                        spawns.Add(this.AllGroupProto[index]);
                     }
                 }
 
                 // 产生后在构造展示
-                if (spwans.Count > 0)
+                if (spawns.Count > 0)
                 {
-                    for (int i = 0; i < spwans.Count; i++)
+                    for (int i = 0; i < spawns.Count; i++)
                     {
-                        this.Build(spwans[i]);
+                        this.Build(spawns[i]);
                     }
 
                     // CurrentNums counts the pieces actually built.
-                    this.CurrentNums += spwans.Count;
+                    this.CurrentNums += spawns.Count;
                 }
             }
         }

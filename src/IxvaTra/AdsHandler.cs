@@ -28,7 +28,7 @@ namespace IxvaTra
     /// </summary>
     public class AdsHandler : Component
     {
-        private int RebornanleNum;
+        private int RebornableNum;
         private int DeadNum;
         private int Max = 1;
 

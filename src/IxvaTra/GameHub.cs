@@ -27,7 +27,7 @@ namespace IxvaTra
 	}
 
 	[ObjectSystem]
-	public class GameHubUpdateySystem : UpdateSystem<GameHub>
+	public class GameHubUpdateSystem : UpdateSystem<GameHub>
 	{
 		public override void Update(GameHub self)
 		{
@@ -180,7 +180,7 @@ namespace IxvaTra
 					// the level has an end.
 					if (GameData.Mode == GameMode.Mission && this.Builder.HasEnd()) { return; }
 
-					this.Builder.Spwan();
+					this.Builder.Spawn();
 				}
 			}
 		}
@@ -229,7 +229,7 @@ namespace IxvaTra
 			this.CurrentLevel = GameData.Level;
 			this.Builder.SetMode(GameData.Mode);
 			this.Builder.SetLevel(CurrentLevel);
-			this.Builder.Spwan();
+			this.Builder.Spawn();
 
 			{
 				this.Self.GetModel().LocalPosition    = this.StartPoint.localPosition;
@@ -349,7 +349,7 @@ namespace IxvaTra
 		/// 是否可以复活
 		/// </summary>
 		/// <returns></returns>
-		private bool IsRebornale()
+		private bool IsRebornable()
 		{
 			var adsIsReady = AdsManager.LongVideoHasReady();
 			var rebornable = false;
@@ -483,9 +483,8 @@ namespace IxvaTra
 					else if (this.Self.GetModel().Gold >= GetCost())
 					{
 						var cost       = GetCost();
-						var goldteCurr = this.Self.GetModel().Gold;
 
-						this.Self.GetModel().Gold = goldteCurr - cost;
+						this.Self.GetModel().Gold -= cost;
 						PlayerModelHelper.Save(this.Self.GetModel());
 
 						this.OnYes();
@@ -506,9 +505,8 @@ namespace IxvaTra
 					Log.Debug("Check");
 
 					var cost                  = GetCost();
-					var goldteCurr            = this.Self.GetModel().Gold;
 
-					this.Self.GetModel().Gold = goldteCurr - cost;
+					this.Self.GetModel().Gold -= cost;
 					PlayerModelHelper.Save(this.Self.GetModel());
 
 					this.OnYes();
@@ -533,9 +531,9 @@ namespace IxvaTra
 					// directly.
 					if (GameData.DeadNum != 0 && GameData.DeadNum % 3 == 0)
 					{
-						int persent = UnityEngine.Random.Range(0, 100);
-						Log.Info(string.Format("persent={0}", persent));
-						if (persent < 60)
+						int percent = UnityEngine.Random.Range(0, 100);
+						Log.Info(string.Format("percent={0}", percent));
+						if (percent < 60)
 						{
 							if (AdsManager.InterstitialHasReady())
 							{
