@@ -6,7 +6,7 @@ using Util.Unity;
 namespace ETModel
 {
     [ObjectSystem]
-    public class LevelManagerAwakeSystem : AwakeSystem<LevelBuilder>
+    public class LevelBuilderAwakeSystem : AwakeSystem<LevelBuilder>
     {
         public override void Awake(LevelBuilder self)
         {
@@ -15,7 +15,7 @@ namespace ETModel
     }
 
     [ObjectSystem]
-    public class LevelManagerDestroySystem : DestroySystem<LevelBuilder>
+    public class LevelBuilderDestroySystem : DestroySystem<LevelBuilder>
     {
         public override void Destroy(LevelBuilder self)
         {

@@ -79,7 +79,7 @@ namespace ETModel
             return Physics2D.Raycast(selfPos2D, Vector2.down, 1.2f, LayerMaskHelper.NameToLayer("ControlLine")).transform;
         }
 
-        public bool CheckIfDead() {
+        public bool CheckIfFinish() {
             return TryDetect() != null;
         }
 
@@ -92,7 +92,7 @@ namespace ETModel
             do
             {
                 yield return new WaitForSeconds(1);
-            }while(!CheckIfDead());
+            }while(!CheckIfFinish());
 
             // Set before the callback so that a handler calling HasFinish already sees true.
             this.isFinished = true;
