@@ -53,12 +53,12 @@ namespace ETModel
             });
             // Registered in Awake and removed in Destroy, so the page gets language notices even
             // while hidden.
-            NotificationManager.Regist("NotificationType_App_Language_Switch", this);
+            NotificationManager.Regist(NotificationType.App_Language_Switch, this);
         }
 
         public void Destroy()
         { 
-            NotificationManager.UnRegist("NotificationType_App_Language_Switch", this);
+            NotificationManager.UnRegist(NotificationType.App_Language_Switch, this);
         }
 
         public void Show() {GameObjectHelper.Active(this.Go);}
@@ -67,7 +67,7 @@ namespace ETModel
 
         public void Handle(NotificationData data)
         {
-            if (data.Type == "NotificationType_App_Language_Switch")
+            if (data.Type == NotificationType.App_Language_Switch)
             {
                 this.Go.transform.Find("Title").GetComponent<Text>().text = LanguageHelper.Current.LobbyCanvas.HomePage.Title;
                 this.Go.transform.Find("Tips").GetComponent<Text>().text = LanguageHelper.Current.LobbyCanvas.HomePage.Tips;

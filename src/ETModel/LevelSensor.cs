@@ -76,7 +76,7 @@ namespace ETModel
         public Transform TryDetect() {
             Vector3 selfPos = PlayerProxy.GetModel(Main.Get().Self).Obj.transform.position;
             Vector2 selfPos2D = new Vector2(selfPos.x, selfPos.y);
-            return Physics2D.Raycast(selfPos2D, Vector2.down, 1.2f, LayerMaskHelper.NameToLayer("ControlLine")).transform;
+            return Physics2D.Raycast(selfPos2D, Vector2.down, 1.2f, LayerMaskHelper.NameToLayer(AppConst.Layer_ControlLine)).transform;
         }
 
         public bool CheckIfFinish() {

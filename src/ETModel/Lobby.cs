@@ -38,7 +38,7 @@ namespace ETModel
             this.PageHome = Game.Scene.AddComponent<HomePage>();
             this.PageHome.OnStart += () =>
             {
-                AudioManager.PlaySound("SE_Button");
+                AudioManager.PlaySound(AudioManager.SE_Button);
 
                 this.PageHome.Hide();
                 this.PageMode.Show();
@@ -53,7 +53,7 @@ namespace ETModel
             this.PageMode = Game.Scene.AddComponent<ModePage>();
             this.PageMode.OnModeSelected += (GameMode mode) =>
             {
-                AudioManager.PlaySound("SE_Button");
+                AudioManager.PlaySound(AudioManager.SE_Button);
 
                 this.PageHome.Hide();
                 this.PageMode.Hide();
@@ -74,7 +74,7 @@ namespace ETModel
                     }
                     // Ends the lobby and the game takes over. Mission mode waits for a level
                     // first.
-                    NotificationManager.Notify("NotificationType_Lobby_End", null);
+                    NotificationManager.Notify(NotificationType.Lobby_End, null);
                 }
             };
             this.PageMode.Hide();
@@ -82,7 +82,7 @@ namespace ETModel
             this.PageMission = Game.Scene.AddComponent<MissionPage>();
             this.PageMission.OnLevelSelected += (int level) =>
             {
-                AudioManager.PlaySound("SE_Button");
+                AudioManager.PlaySound(AudioManager.SE_Button);
                 
                 GameData.Level = level;
                 this.PageMission.Hide();
@@ -91,7 +91,7 @@ namespace ETModel
                 // start the game.
                 if (level > 0)
                 {
-                    NotificationManager.Notify("NotificationType_Lobby_End", null);
+                    NotificationManager.Notify(NotificationType.Lobby_End, null);
                     return;
                 }
                 this.PageMode.Show();
@@ -114,7 +114,7 @@ namespace ETModel
                         model.Language = LanguageHelper.ToString(lang);
                         PlayerModelHelper.Save(model);
                         
-                        NotificationManager.Notify("NotificationType_App_Language_Switch", null);
+                        NotificationManager.Notify(NotificationType.App_Language_Switch, null);
                     }
                 }
                 this.PageSetting.Hide();
@@ -135,7 +135,7 @@ namespace ETModel
         /// Resets the lobby to the home page, restarts the music and announces that the lobby has
         /// started.
         /// </summary>
-        public void Show() {this.PageHome.Show();this.PageMode.Hide();this.PageSetting.Hide();AudioManager.PlayAudio("BGM_InGame", 0);NotificationManager.Notify("NotificationType_Lobby_Start", null);}
+        public void Show() {this.PageHome.Show();this.PageMode.Hide();this.PageSetting.Hide();AudioManager.PlayAudio(AudioManager.BGM_InGame, 0);NotificationManager.Notify(NotificationType.Lobby_Start, null);}
 
         public void Hide() {this.PageHome.Hide();this.PageMode.Hide();}
     }

@@ -78,7 +78,7 @@ namespace ETModel
 							// Player and screens are built 0.25 s after both files have loaded.
 							UnityTimerManager.Get(timerId).Wait(0.25f,delegate()			                                    
 								{
-									Self = PlayerFactory.Create (1001L);
+									Self = PlayerFactory.Create (AppConst.Player_Id);
 
 									// Adding PlayerModel runs its Awake, which reads the saved
 									// profile, so selfModel.Language below holds the saved value.

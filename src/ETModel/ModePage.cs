@@ -49,12 +49,12 @@ namespace ETModel
                 this.SelectMode(GameMode.Mission);
             });
 
-            NotificationManager.Regist("NotificationType_App_Language_Switch", this);
+            NotificationManager.Regist(NotificationType.App_Language_Switch, this);
         }
 
         public void Destroy()
         { 
-            NotificationManager.UnRegist("NotificationType_App_Language_Switch", this);
+            NotificationManager.UnRegist(NotificationType.App_Language_Switch, this);
         }
 
         public void Show()
@@ -87,7 +87,7 @@ namespace ETModel
 
         public void Handle(NotificationData data)
         {
-            if (data.Type == "NotificationType_App_Language_Switch")
+            if (data.Type == NotificationType.App_Language_Switch)
             {
                 this.Go.transform.Find("Normal/Text").GetComponent<Text>().text = LanguageHelper.Current.LobbyCanvas.ModePage.Normal.Text;
                 this.Go.transform.Find("Normal/HighestTips").GetComponent<Text>().text = LanguageHelper.Current.LobbyCanvas.ModePage.Normal.HighestTips;

@@ -84,7 +84,7 @@ namespace ETModel
 
 			// Casts straight down from the target, looking for a block or the control line beneath
 			// it.
-			RaycastHit2D hit=Physics2D.Raycast (centerPosition, Vector2.down ,float.PositiveInfinity,LayerMaskHelper.NameToLayer("Block")|LayerMaskHelper.NameToLayer("ControlLine"));
+			RaycastHit2D hit=Physics2D.Raycast (centerPosition, Vector2.down ,float.PositiveInfinity,LayerMaskHelper.NameToLayer(AppConst.Layer_Block)|LayerMaskHelper.NameToLayer(AppConst.Layer_ControlLine));
 
 			// Counts as dead when nothing is below, or when the body hit is moving faster than 10
 			// units per second.

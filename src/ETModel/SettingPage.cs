@@ -47,17 +47,17 @@ namespace ETModel
             this.ScrollView = this.Go.transform.Find("Scroll View").GetComponent<ScrollRect>();
             this.ItemProto = this.Go.transform.Find("ItemProto").gameObject;
 
-            NotificationManager.Regist("NotificationType_App_Language_Switch", this);
+            NotificationManager.Regist(NotificationType.App_Language_Switch, this);
         }
 
         public void Destroy()
         { 
-            NotificationManager.UnRegist("NotificationType_App_Language_Switch", this);
+            NotificationManager.UnRegist(NotificationType.App_Language_Switch, this);
         }
 
         public void Handle(NotificationData data)
         {
-            if (data.Type == "NotificationType_App_Language_Switch")
+            if (data.Type == NotificationType.App_Language_Switch)
             {
                 this.Go.transform.Find("Title").GetComponent<Text>().text = LanguageHelper.Current.LobbyCanvas.SettingPage.Title;
             }

@@ -70,7 +70,7 @@ namespace ETModel
         /// </summary>
         public void Handle(NotificationData data)
         {
-            if (data.Type == "NotificationType_App_Language_Switch")
+            if (data.Type == NotificationType.App_Language_Switch)
             {
                 this.Go.transform.Find("Image/TipsHighest").GetComponent<Text>().text = LanguageHelper.Current.GameCanvas.SettlePage.Tips_HighestScore;
                 this.Go.transform.Find("Image/TipsScore").GetComponent<Text>().text = LanguageHelper.Current.GameCanvas.SettlePage.Tips_CurrentScore;

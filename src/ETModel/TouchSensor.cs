@@ -61,7 +61,7 @@ namespace ETModel
 
 				// Only objects on the Block layer can be tapped; the first one hit is sent to
 				// OnTouch.
-				RaycastHit2D hit = Physics2D.Raycast (ray.origin, ray.direction, float.PositiveInfinity, Util.Unity.LayerMaskHelper.NameToLayer ("Block"));
+				RaycastHit2D hit = Physics2D.Raycast (ray.origin, ray.direction, float.PositiveInfinity, Util.Unity.LayerMaskHelper.NameToLayer (AppConst.Layer_Block));
 
 				if (hit.collider != null) 
 				{

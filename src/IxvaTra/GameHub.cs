@@ -67,7 +67,7 @@ namespace IxvaTra
 			this.PageMain            = Game.Scene.AddComponent<MainPage>();
 			this.PageMain.OnPause    = () => {
 
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageMenu.Show();
 				GameData.IsRunning = false;
@@ -77,7 +77,7 @@ namespace IxvaTra
 
 			this.PageMenu = Game.Scene.AddComponent<MenuPage>();
 			this.PageMenu.OnPlay = () => {
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageMenu.Hide();
 				GameData.IsRunning = true;
@@ -86,7 +86,7 @@ namespace IxvaTra
 			};
 
 			this.PageMenu.OnLobby = () => {
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageMenu.Hide();
 
@@ -255,7 +255,7 @@ namespace IxvaTra
 
 			GameObjectHelper.Active(this.Self.GetModel().Obj);
 
-			AudioManager.PlayAudio("BGM_Title");
+			AudioManager.PlayAudio(AudioManager.BGM_Title);
 
 			GameData.IsRunning = true;
 
@@ -308,7 +308,7 @@ namespace IxvaTra
 
 			if (go != null)
 			{
-				AudioManager.PlaySound("SE_Bound");
+				AudioManager.PlaySound(AudioManager.SE_Bound);
 
 				// A touched object whose name contains this atlas id is a coin worth 1 gold, saved
 				// straight away. Any other touched object adds 5 points.
@@ -380,7 +380,7 @@ namespace IxvaTra
 			}
 
 			AudioManager.StopAudio();
-			AudioManager.PlaySound("SE_Gameover");
+			AudioManager.PlaySound(AudioManager.SE_Gameover);
 
 			this.Self.GetComponent<PlayerTracker>().Stop();
 
@@ -467,7 +467,7 @@ namespace IxvaTra
 			// OnGoToNextLevel may have installed.
 			this.PageContinue.OnYes = () =>
 			{
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageContinue.Hide();
 				
@@ -518,7 +518,7 @@ namespace IxvaTra
 
 			this.PageContinue.OnNo = () =>
 			{
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageContinue.Hide();
 
@@ -626,7 +626,7 @@ namespace IxvaTra
 
 			this.PageContinue.OnYes = () =>
 			{
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageContinue.Hide();
 
@@ -642,7 +642,7 @@ namespace IxvaTra
 
 			this.PageContinue.OnNo = () =>
 			{
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.PageContinue.Hide();
 
@@ -657,7 +657,7 @@ namespace IxvaTra
 
 			this.PageSettle.OnAgain = () => {
 
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				// "Again" restarts the run and zeroes the score after OnYes, since OnYes would
 				// otherwise restore LastScore.
@@ -671,7 +671,7 @@ namespace IxvaTra
 			};
 
 			this.PageSettle.OnLobby = () => {
-				AudioManager.PlaySound("SE_Button");
+				AudioManager.PlaySound(AudioManager.SE_Button);
 
 				this.OnNo();
 				this.PageSettle.Hide();
