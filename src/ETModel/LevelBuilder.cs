@@ -111,7 +111,7 @@ namespace ETModel
             this.TotalNums   = this.SelectLevel % this.TotalLevel * 2 + this.BaseNums;
             this.CurrentNums = 0;
 
-            Log.Debug(string.Format(string.Format("SelectLevel: {0}, CurrentNums: {1}, TotalNums: {2}", this.SelectLevel, this.CurrentNums, this.TotalNums)));
+            Log.Debug(string.Format("SelectLevel: {0}, CurrentNums: {1}, TotalNums: {2}", this.SelectLevel, this.CurrentNums, this.TotalNums));
         }
 
         private void Build(GameObject target)
@@ -185,7 +185,7 @@ namespace ETModel
                             }
                         }
 
-                        Log.Debug(string.Format(string.Format("CurrentNums: {0}, TotalNums: {1}, num: {2}", this.CurrentNums, this.TotalNums, num)));
+                        Log.Debug(string.Format("CurrentNums: {0}, TotalNums: {1}, num: {2}", this.CurrentNums, this.TotalNums, num));
                     }
                     else
                     {

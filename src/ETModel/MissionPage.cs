@@ -62,7 +62,7 @@ namespace ETModel
 
             for (int i = 0; i < 20; i++)
             {
-                GameObject go = GameObject.Instantiate(this.ItemProto, this.ScrollView.content) as GameObject;
+                GameObject go = GameObject.Instantiate(this.ItemProto, this.ScrollView.content);
 
                 go.transform.Find("Text").GetComponent<Text>().text = (i+1).ToString();
                 GameObjectHelper.Active(go);

@@ -18,11 +18,11 @@ namespace ETModel
 				// StreamWriter truncates the file, so each save replaces the whole profile.
 				using (StreamWriter sw = new StreamWriter (FilePath)) 
 				{
-					string html = Serialize (model);
+					string json = Serialize (model);
 
-					Log.Debug (html);
+					Log.Debug (json);
 
-					sw.Write (html);
+					sw.Write (json);
 				}
 			}
 			else 
@@ -46,9 +46,9 @@ namespace ETModel
 				{
 					using (StreamReader sr = new StreamReader (FilePath)) 
 					{
-						string html = sr.ReadToEnd ();
+						string json = sr.ReadToEnd ();
 
-						PlayerModel dataModel = Deserialize (html);
+						PlayerModel dataModel = Deserialize (json);
 
 						// Fields are copied one by one, so a new saved field must be added here as
 						// well or it will never load.
@@ -77,17 +77,12 @@ namespace ETModel
 
 		public static string Serialize(PlayerModel model)
 		{
-			string json = JsonUtility.ToJson (model);
-
-			return json;
+			return JsonUtility.ToJson (model);
 		}	
 
 		public static PlayerModel Deserialize(string str)
 		{
-			PlayerModel model=(PlayerModel)JsonUtility.FromJson(str,typeof(PlayerModel));
-
-
-			return model;
+			return (PlayerModel)JsonUtility.FromJson(str,typeof(PlayerModel));
 		}
 	}
 }

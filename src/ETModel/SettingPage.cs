@@ -72,7 +72,7 @@ namespace ETModel
 
             foreach (var lang in LanguageHelper.Group.All)
             {
-                GameObject go = GameObject.Instantiate(this.ItemProto, this.ScrollView.content) as GameObject;
+                GameObject go = GameObject.Instantiate(this.ItemProto, this.ScrollView.content);
 
                 go.transform.Find("Text").GetComponent<Text>().text = lang.Name;
                 GameObjectHelper.Active(go);
